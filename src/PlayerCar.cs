@@ -64,7 +64,7 @@ public class PlayerCar : MonoBehaviour
 					StaticVariables.addScoreAmount = 100;
 				if (speed >= 150 && speed < 200)
 					StaticVariables.addScoreAmount = 150;
-				if (speed > 200)
+				if (speed >= 200)
 					StaticVariables.addScoreAmount = 200;
 			}
 		}
