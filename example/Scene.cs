@@ -127,13 +127,11 @@ public class Scene
 			Input.Release(KeyCode.Escape);
 		else if (m == null)
 			throw new ArgumentException("Unknown command: " + line);
-		else if (command == "ChangeGyroSensitivity")
-		{
-			menu.sliderSensitivity.value = float.Parse(w[1], CultureInfo.InvariantCulture);
-			m.Invoke(menu, null);
-		}
 		else
 		{
+			// The sensitivity slider moves first, then calls its handler.
+			if (command == "ChangeGyroSensitivity")
+				menu.sliderSensitivity.value = float.Parse(w[1], CultureInfo.InvariantCulture);
 			ParameterInfo[] p = m.GetParameters();
 			m.Invoke(menu, BindingFlags.DoNotWrapExceptions, null, p.Length == 0 ? null : new[] { Convert.ChangeType(w[1], p[0].ParameterType, CultureInfo.InvariantCulture) }, null);
 		}

@@ -34,7 +34,7 @@ namespace UnityEngine
 			{
 				if (!(c is Transform))
 				{
-					Component k = (Component)((Object)c).MemberwiseClone();
+					Component k = (Component)c.MemberwiseClone();
 					k.gameObject = copy;
 					copy.components.Add(k);
 				}
