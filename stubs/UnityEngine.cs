@@ -181,9 +181,13 @@ namespace UnityEngine
 	{
 		public const float frameTime = 0.01f;
 		public static List<GameObject> objects = new List<GameObject>();
-		public static float time;
 		public static int frame;
 		static List<Coroutine> coroutines = new List<Coroutine>();
+
+		public static float time
+		{
+			get { return frame * frameTime; }
+		}
 
 		/// <summary>
 		/// Empties the scene for a new one; game time goes on.
@@ -214,7 +218,6 @@ namespace UnityEngine
 			for (int n = (int)Math.Round(seconds / frameTime); n > 0; n--)
 			{
 				frame++;
-				time = frame * frameTime;
 				foreach (GameObject g in objects.Where(g => g.activeInHierarchy).ToArray())
 				{
 					g.SendMessage("Update");
