@@ -11,6 +11,7 @@ public class Menu : MonoBehaviour
 	/// Static, so it persists across scene loads. Only a successful Authenticate callback sets it.
 	/// </summary>
 	public static bool logined = false;
+	bool showLeaderboardOnLogin;
 
 	public string packageName;
 
@@ -146,9 +147,13 @@ public class Menu : MonoBehaviour
 			{
 				if (success) {
 					logined = true;
+					if (showLeaderboardOnLogin) {
+						Social.ShowLeaderboardUI();
+					}
 				} else {
 					Debug.Log("Login failed");
 				}
+				showLeaderboardOnLogin = false;
 			});
 		}
 		catch {
@@ -160,11 +165,9 @@ public class Menu : MonoBehaviour
 		if (logined) {
 			Social.ShowLeaderboardUI();
 		} else {
+			// Authenticate answers later, so its callback opens the leaderboard.
+			showLeaderboardOnLogin = true;
 			GPSLogin();
-
-			if (logined) {
-				Social.ShowLeaderboardUI();
-			}
 		}
 	}
 

@@ -356,7 +356,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Sign-in stand-in: the local user is always signed in, and the leaderboard is only printed.
+	/// Sign-in stand-in: the local user is signed in on the next frame, as a real sign-in answers
+	/// later, and the leaderboard is only printed.
 	/// </summary>
 	public static class Social
 	{
@@ -372,6 +373,12 @@ namespace UnityEngine
 	{
 		public void Authenticate(Action<bool> callback)
 		{
+			World.Resume(new Coroutine { routine = SignIn(callback) });
+		}
+
+		IEnumerator SignIn(Action<bool> callback)
+		{
+			yield return null;
 			Console.WriteLine("Signed in");
 			callback(true);
 		}
