@@ -627,7 +627,7 @@ public class Menu : MonoBehaviour
 		{
 			imageColorLock[colorId].SetActive(false);
 			PlayerPrefs.SetInt("Car" + currentCar + "Color" + colorId + "Buyed", 1);
-			StartCoroutine(TextCountDecreaseAnimation(1000, textCash, GetCash()));
+			StartCoroutine(TextCountDecreaseAnimation(colorPrice, textCash, GetCash()));
 			SetCash(-colorPrice);
 			PlayerPrefs.SetInt("Car" + currentCar + "ColorSelected", colorId);
 
