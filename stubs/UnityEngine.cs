@@ -34,9 +34,9 @@ namespace UnityEngine
 			{
 				if (!(c is Transform))
 				{
-					Component k = (Component)c.MemberwiseClone();
-					k.gameObject = copy;
-					copy.components.Add(k);
+					Component componentCopy = (Component)c.MemberwiseClone();
+					componentCopy.gameObject = copy;
+					copy.components.Add(componentCopy);
 				}
 			}
 			foreach (Transform child in original.transform.children)
